@@ -94,7 +94,10 @@ public class DisplayManager : MonoBehaviour
                 for (int j = 0;j < imageBytes.Count; j++)
                 {
                     //¼æ(æ)
-                    targetTexture.LoadImage(imageBytes[j]);
+                    if (!targetTexture.LoadImage(imageBytes[j]))
+                    {
+                        continue;
+                    }
                     // Fits the picture inside 1920×1080: a 4000×2000 image (2.0 > 1.78) scales by
                     // 1920/4000 = 0.48 to 1920×960.
                     float rate = 1.0f * targetTexture.width / targetTexture.height;

@@ -74,18 +74,22 @@ namespace UnityEngine
         public Texture2D(int width, int height) => (this.width, this.height) = (width, height);
 
         /// <summary>
-        /// Decodes a picture and takes its size; bytes that are no picture leave the texture as it was.
+        /// Decodes a PNG or JPG picture and takes its size, as the engine reads no other format; other bytes
+        /// leave the engine's 8×8 error placeholder.
         /// </summary>
         public bool LoadImage(byte[] data)
         {
             try
             {
+                if (!(data[0] == 0x89 && data[1] == 'P' || data[0] == 0xFF && data[1] == 0xD8))
+                    throw new FormatException();
                 var picture = ImageResult.FromMemory(data);
                 (width, height) = (picture.Width, picture.Height);
                 return true;
             }
             catch (Exception)
             {
+                (width, height) = (8, 8);
                 return false;
             }
         }

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// One class, as the scripts share statics. Images/ beside the test's data folder holds Cats (a.png 400×200,
-/// b.PNG 300×600, c.Jpg, notes.txt), Dogs (d.png 1920×1080) and Empty (notes.txt).
+/// b.PNG 300×600, c.Jpg, e.bmp that the engine can't read, notes.txt), Dogs (d.png 1920×1080) and Empty (notes.txt).
 /// </summary>
 public class Tests
 {
