@@ -61,36 +61,36 @@ public class DisplayManager : MonoBehaviour
 
     IEnumerator Coroutine()
     {
-        string[] fs = System.IO.Directory.GetDirectories(path, "*");
+        string[] folders = System.IO.Directory.GetDirectories(path, "*");
         image.color = new Color(0, 0, 0, 0);
-        for (int i = 0; i < fs.Length; i++)
+        for (int i = 0; i < folders.Length; i++)
         {
             // All matching files of one folder are read into memory before any is shown.
             imageBytes = new List<byte[]>();
-            bool did = false;
-            string[] rfs = System.IO.Directory.GetFiles(fs[i], "*");
-            for (int j = 0;j < rfs.Length; j++)
+            bool hasImage = false;
+            string[] files = System.IO.Directory.GetFiles(folders[i], "*");
+            for (int j = 0;j < files.Length; j++)
             {
-                rfs[j] = rfs[j].Replace("\\", "/");
-                Debug.Log(rfs[j]);
+                files[j] = files[j].Replace("\\", "/");
+                Debug.Log(files[j]);
 
                 //¼æðàoÅÜ
-                string extension = System.IO.Path.GetExtension(rfs[j]);
+                string extension = System.IO.Path.GetExtension(files[j]);
                 // The extension match is exact, so mixed case such as ".Jpg" is skipped.
                 if (extension == ".jpeg"|| extension == ".JPEG"|| extension == ".jpg" || extension == ".JPG" ||
                     extension == ".png"||extension == ".PNG" || extension == ".bmp" || extension == ".BMP" ||
                     extension == ".gif" || extension == ".GIF")
                 {
-                    imageBytes.Add(System.IO.File.ReadAllBytes(rfs[j]));
-                    did = true;
+                    imageBytes.Add(System.IO.File.ReadAllBytes(files[j]));
+                    hasImage = true;
                 }
             }
 
             
             // Folders with no matching image are skipped, and the caption is not changed for them.
-            if (did)
+            if (hasImage)
             {
-                text.text = System.IO.Path.GetFileNameWithoutExtension(fs[i]);
+                text.text = System.IO.Path.GetFileNameWithoutExtension(folders[i]);
                 for (int j = 0;j < imageBytes.Count; j++)
                 {
                     //¼æ(æ)
